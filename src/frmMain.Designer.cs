@@ -1186,12 +1186,14 @@ namespace IWOWUtilities
                 arr = Strings.Split("ID,ToWhom,HedOfOfficeOPost,HedOfOfficeOPostEng,OfficeName,OfficeNameEng,Address1,Address1Eng,HQ,HQEng,PIN,email,Officer,OfficerEng,SortIndex,isActive", ",", -1, Microsoft.VisualBasic.CompareMethod.Binary);
                 break;
             case "tblSectionMaster":
-                arr = Strings.Split("pk_section_id,section	section_m,section_category,section_incharge,file_folder,sort_index,isActive", ",", -1, Microsoft.VisualBasic.CompareMethod.Binary);
+                arr = Strings.Split("pk_section_id,section,section_m,section_category,section_incharge,file_folder,sort_index,isActive", ",", -1, Microsoft.VisualBasic.CompareMethod.Binary);
                 break;
             case "tblEmailSave":
                 arr = Strings.Split("pk_email_id,short_name,email_address", ",", -1, Microsoft.VisualBasic.CompareMethod.Binary);
                 break;
         }
+        if (modUtilities.cnTr.State == ConnectionState.Open)
+            modUtilities.cnTr.Close();
         if (modUtilities.cnTr.State != ConnectionState.Open)
         {
             modUtilities.cnTr.ConnectionString = "Data Source=" + txtServer.Text + @"\" + txtInstance.Text + ";Initial Catalog=" + txtDatabaseName.Text + ";User ID=IWOWAdmin;Password=" + modUtilities.Decrypt("");
@@ -1291,9 +1293,9 @@ namespace IWOWUtilities
                     My.MyProject.Application.DoEvents();
 				}
 				lblStatus.Text = "Row: " + Conversions.ToString(row);
-                if (modUtilities.DoesExists(cmbTableNames.Text, "ID", Conversions.ToLong(addressSheet.Cells[row, 1].value)))
+                if (modUtilities.DoesExists(cmbTableNames.Text, arr[0], Conversions.ToLong(addressSheet.Cells[row, 1].value)))
                 {
-                    modUtilities.ExecuteSQL("Update " + cmbTableNames.Text + " set " + fldvalue + " Where ID = " + Conversions.ToString(Conversions.ToLong(addressSheet.Cells[row, 1].value)), modUtilities.cnTr, ref tr);
+                    modUtilities.ExecuteSQL("Update " + cmbTableNames.Text + " set " + fldvalue + " Where " + arr[0] + " = " + Conversions.ToString(Conversions.ToLong(addressSheet.Cells[row, 1].value)), modUtilities.cnTr, ref tr);
                 }
                 else
                 {
@@ -1618,7 +1620,8 @@ namespace IWOWUtilities
         {
             FolderBrowserDialog1.SelectedPath = txtDBFilesFolderPath.Text;
         }
-        FolderBrowserDialog1.ShowDialog();
+        if (FolderBrowserDialog1.ShowDialog() == DialogResult.OK)
+            FolderBrowserDialog1_HelpRequest(sender, e);
     }
 
     private void FolderBrowserDialog1_HelpRequest(System.Object sender, System.EventArgs e)
@@ -1632,7 +1635,8 @@ namespace IWOWUtilities
         {
             FolderBrowserDialog2.SelectedPath = txtDocumentStoreFolderPath.Text;
         }
-        FolderBrowserDialog2.ShowDialog();
+        if (FolderBrowserDialog2.ShowDialog() == DialogResult.OK)
+            FolderBrowserDialog2_HelpRequest(sender, e);
 
     }
 
@@ -1831,13 +1835,13 @@ namespace IWOWUtilities
                 if ((tbl.Rows.Count > 0) | (modUtilities.Encrypt(txtAdminPass.Text) == modUtilities.SUP))
                 {
                     // save connection strings
-                    My.MyProject.Computer.Registry.SetValue(@"HKEY_Local_Machine\Software\SYDETIA\IMDB", "DBPath", txtDBPath.Text);
-                    My.MyProject.Computer.Registry.SetValue(@"HKEY_Local_Machine\Software\SYDETIA\IMDB", "DBSQLInstance", txtSQLInstance.Text);
-                    My.MyProject.Computer.Registry.SetValue(@"HKEY_Local_Machine\Software\SYDETIA\IMDB", "DBName", txtDBName.Text);
+                    My.MyProject.Computer.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\SYDETIA\IMDB", "DBPath", txtDBPath.Text);
+                    My.MyProject.Computer.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\SYDETIA\IMDB", "DBSQLInstance", txtSQLInstance.Text);
+                    My.MyProject.Computer.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\SYDETIA\IMDB", "DBName", txtDBName.Text);
 
-                    My.MyProject.Computer.Registry.SetValue(@"HKEY_Local_Machine\Software\Wow6432Node\SYDETIA\IMDB", "DBPath", txtDBPath.Text);
-                    My.MyProject.Computer.Registry.SetValue(@"HKEY_Local_Machine\Software\Wow6432Node\SYDETIA\IMDB", "DBSQLInstance", txtSQLInstance.Text);
-                    My.MyProject.Computer.Registry.SetValue(@"HKEY_Local_Machine\Software\Wow6432Node\SYDETIA\IMDB", "DBName", txtDBName.Text);
+                    My.MyProject.Computer.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\SYDETIA\IMDB", "DBPath", txtDBPath.Text);
+                    My.MyProject.Computer.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\SYDETIA\IMDB", "DBSQLInstance", txtSQLInstance.Text);
+                    My.MyProject.Computer.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\SYDETIA\IMDB", "DBName", txtDBName.Text);
                     Interaction.MsgBox("Database Details Changed, Please Re-Run the Software");
                     Close();
                 }
