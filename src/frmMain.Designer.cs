@@ -1209,6 +1209,8 @@ namespace IWOWUtilities
                 return;
             }
         }
+        if (modUtilities.cn.State == ConnectionState.Open)
+            modUtilities.cn.Close();
         if (modUtilities.cn.State != ConnectionState.Open)
         {
               modUtilities.cn.ConnectionString = "Data Source=" + txtServer.Text + @"\" + txtInstance.Text + ";Initial Catalog=" + txtDatabaseName.Text + ";User ID=IWOWAdmin;Password=" + modUtilities.Decrypt("");

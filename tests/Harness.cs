@@ -136,6 +136,8 @@ namespace IWOWUtilities.Tests
             form.txtDBFilePath.Text = mdf;
             form.txtDBTrFilePath.Text = ldf;
             Assert.Equal("Database [" + name + "] Created Succesfully", Press(form.btnRestoreDatabase, DialogResult.Yes).Last());
+            // SqlClient's pool answers with its last failed sign-in (the database not yet attached) for a few seconds.
+            SqlConnection.ClearAllPools();
         }
     }
 }

@@ -31,7 +31,8 @@ namespace Microsoft.Office.Interop.Excel
                     while (reader.Read())
                     {
                         var row = new object[reader.FieldCount];
-                        reader.GetValues(row);
+                        for (int i = 0; i < row.Length; i++)
+                            row[i] = reader.GetValue(i);
                         rows.Add(row);
                     }
                     sheets.Add(new Worksheet(reader.Name, rows));
