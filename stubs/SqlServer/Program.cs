@@ -233,7 +233,7 @@ class Session
         catch (SqlError e) { w.Error(e.Number, e.Class, e.Message); w.Done(0xFD, 0x02, 0, 0); return false; }
         loginDb = Db;
         w.EnvChange(1, Db, "master");
-        w.Byte(0xE3); w.UShort(8); w.Byte(7); w.Byte(5); w.Bytes(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }); w.Byte(0);
+        w.Byte(0xE3); w.UShort(8); w.Byte(7); w.Byte(5); w.Bytes(Tokens.Collation); w.Byte(0);
         w.EnvChange(4, packetSize.ToString(), packetSize.ToString());
         byte[] prog = Encoding.Unicode.GetBytes("Microsoft SQL Server");
         w.Byte(0xAD); w.UShort(1 + 4 + 1 + prog.Length + 4); w.Byte(1); w.Bytes(new byte[] { 0x74, 0, 0, 4 });
@@ -507,7 +507,7 @@ class Session
             for (int i = 0; i < types.Length; i++)
             {
                 w.Int(0); w.UShort(1); w.Byte((byte)types[i]);
-                if (types[i] == 0xE7) { w.UShort(8000); w.Bytes(new byte[] { 0x09, 0x04, 0xD0, 0x00, 0x34 }); } else w.Byte(8);
+                if (types[i] == 0xE7) { w.UShort(8000); w.Bytes(Tokens.Collation); } else w.Byte(8);
                 w.BVarChar(reader.GetName(i));
             }
             foreach (var row in rows)
@@ -534,6 +534,8 @@ class Session
 // A TDS response being written: little-endian values and the tokens the server sends.
 class Tokens : MemoryStream
 {
+    public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // Latin1_General_CI_AS
+
     public void Byte(byte b) => WriteByte(b);
     public void Bytes(byte[] b) => Write(b, 0, b.Length);
     public void UShort(int v) => Bytes(BitConverter.GetBytes((ushort)v));

@@ -28,8 +28,12 @@ namespace IWOWUtilities.Stubs
 
         internal static string[] Find(string kind, string key, string sub = null)
         {
-            return File.ReadAllLines(FilePath).Select(l => l.Split('\t'))
-                .FirstOrDefault(f => f[0] == kind && string.Equals(f[1], key, StringComparison.OrdinalIgnoreCase) && (sub == null || string.Equals(f[2], sub, StringComparison.OrdinalIgnoreCase)));
+            return File.ReadAllLines(FilePath).Select(l => l.Split('\t')).FirstOrDefault(f => Matches(f, kind, key, sub));
+        }
+
+        static bool Matches(string[] f, string kind, string key, string sub)
+        {
+            return f[0] == kind && string.Equals(f[1], key, StringComparison.OrdinalIgnoreCase) && (sub == null || string.Equals(f[2], sub, StringComparison.OrdinalIgnoreCase));
         }
 
         internal static IEnumerable<string[]> All(string kind)
@@ -43,7 +47,7 @@ namespace IWOWUtilities.Stubs
             for (int i = 0; i < lines.Length; i++)
             {
                 string[] f = lines[i].Split('\t');
-                if (f[0] == kind && string.Equals(f[1], key, StringComparison.OrdinalIgnoreCase) && (sub == null || string.Equals(f[2], sub, StringComparison.OrdinalIgnoreCase)))
+                if (Matches(f, kind, key, sub))
                 {
                     f[field] = value;
                     lines[i] = string.Join("\t", f);
