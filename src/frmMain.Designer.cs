@@ -1361,6 +1361,7 @@ namespace IWOWUtilities
                 if (Interaction.MsgBox("The Required Database already exists and can be connected\r\nDO YOU WANT TO DETACH THIS DATABASE AND ATTACH NEW?", Microsoft.VisualBasic.MsgBoxStyle.Critical | Microsoft.VisualBasic.MsgBoxStyle.YesNo) == Microsoft.VisualBasic.MsgBoxResult.No)
                 {
                     modUtilities.cn.Close();
+                    this.Cursor = System.Windows.Forms.Cursors.Default;
                     return;
                 }
                 else
@@ -1392,6 +1393,7 @@ namespace IWOWUtilities
             if (modUtilities.cn.State != ConnectionState.Open)
             {
                 Interaction.MsgBox("Database Server Cannot be connected, Try Creating login first");
+                this.Cursor = System.Windows.Forms.Cursors.Default;
                 return;
             }
             modUtilities.ExecuteSQL("CREATE DATABASE [" + txtDatabaseName.Text.Replace("]", "]]") + "] ON (FILENAME = '" + txtDBFilePath.Text.Replace("'", "''") + "'), (FILENAME = '" + txtDBTrFilePath.Text.Replace("'", "''") + "') FOR ATTACH", modUtilities.cn, ref tr);
@@ -1435,6 +1437,7 @@ namespace IWOWUtilities
         catch (Exception excp)
         {
             Interaction.MsgBox(excp.Message);
+            this.Cursor = System.Windows.Forms.Cursors.Default;
         }
     }
 
@@ -1501,6 +1504,7 @@ namespace IWOWUtilities
         catch (Exception excp)
         {
             Interaction.MsgBox(excp.Message);
+            this.Cursor = System.Windows.Forms.Cursors.Default;
         }
     }
 

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -47,6 +48,34 @@ namespace IWOWUtilities.Tests
             Assert.Contains("net start sqlbrowser", lines);
             Assert.Contains("netsh firewall set portopening protocol = TCP port = 1433 name = SQLPort mode = ENABLE scope = SUBNET profile = CURRENT", lines);
             Assert.Contains("gpupdate ", lines);
+        }
+
+        // Presses a Browse button and, in the folder dialog it opens, picks the folder and presses OK.
+        static void Browse(Button button, FolderBrowserDialog dialog, string folder)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var ok = (Button)typeof(FolderBrowserDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                if (!ok.Visible) return;
+                timer.Stop();
+                dialog.SelectedPath = folder;
+                ok.PerformClick();
+            };
+            timer.Start();
+            try { button.PerformClick(); }
+            finally { timer.Dispose(); }
+        }
+
+        [Fact]
+        public void BrowseShowsTheChosenFolderInItsBox()
+        {
+            string db = NewFolder(), docs = NewFolder();
+            form.TabControl1.SelectedTab = form.TabPage4;
+            Browse(form.btnBrowseDBFiles, form.FolderBrowserDialog1, db);
+            Assert.Equal(db, form.txtDBFilesFolderPath.Text);
+            Browse(form.btnBrowseDocuments, form.FolderBrowserDialog2, docs);
+            Assert.Equal(docs, form.txtDocumentStoreFolderPath.Text);
         }
 
         [Fact]
