@@ -57,11 +57,14 @@ namespace IWOWUtilities.Tests
         public void DetachDatabaseAfterYes()
         {
             Attach("DETACHME");
+            Assert.Single(Press(form.btnRestoreDatabase, DialogResult.No));
             Assert.Single(Press(form.Button1, DialogResult.No));
             Assert.Contains(State(), l => l.StartsWith("database\tDETACHME\t"));
             Assert.Equal(new[] { "Database [DETACHME] gone offline succesfully", "Database [DETACHME] Detached succesfully" }, Press(form.Button1, DialogResult.Yes).Skip(1));
             Assert.DoesNotContain(State(), l => l.StartsWith("database\tDETACHME\t"));
             Assert.StartsWith("User does not have permission to alter database 'DETACHME', the database does not exist", Press(form.Button1, DialogResult.Yes)[1]);
+            // The program's pooled connection to the detached database is gone, so Restore attaches it again.
+            Assert.Equal(new[] { "Database [DETACHME] Created Succesfully" }, Press(form.btnRestoreDatabase));
         }
 
         [Fact]

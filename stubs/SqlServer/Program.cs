@@ -110,9 +110,10 @@ class Session
 
     public Session(TcpClient client) { this.client = client; stream = client.GetStream(); }
 
+    // Resets the connection, so that a client's pool sees at its next open that the session is gone.
     public void Close()
     {
-        try { client.Close(); } catch { }
+        try { client.LingerState = new LingerOption(true, 0); client.Close(); } catch { }
         lock (this) { conn?.Dispose(); conn = null; tx = null; }
         Server.Sessions.TryRemove(this, out _);
     }
