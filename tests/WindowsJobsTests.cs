@@ -53,25 +53,25 @@ namespace IWOWUtilities.Tests
         // Presses a Browse button and, in the folder dialog it opens, picks the folder and presses OK.
         static void Browse(Button button, FolderBrowserDialog dialog, string folder)
         {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
+            var ok = (Button)typeof(FolderBrowserDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+            using (var timer = new Timer { Interval = 50 })
             {
-                var ok = (Button)typeof(FolderBrowserDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-                if (!ok.Visible) return;
-                timer.Stop();
-                dialog.SelectedPath = folder;
-                ok.PerformClick();
-            };
-            timer.Start();
-            try { button.PerformClick(); }
-            finally { timer.Dispose(); }
+                timer.Tick += (s, e) =>
+                {
+                    if (!ok.Visible) return;
+                    timer.Stop();
+                    dialog.SelectedPath = folder;
+                    ok.PerformClick();
+                };
+                timer.Start();
+                Press(button);
+            }
         }
 
         [Fact]
         public void BrowseShowsTheChosenFolderInItsBox()
         {
             string db = NewFolder(), docs = NewFolder();
-            form.TabControl1.SelectedTab = form.TabPage4;
             Browse(form.btnBrowseDBFiles, form.FolderBrowserDialog1, db);
             Assert.Equal(db, form.txtDBFilesFolderPath.Text);
             Browse(form.btnBrowseDocuments, form.FolderBrowserDialog2, docs);
