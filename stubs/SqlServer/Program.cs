@@ -129,7 +129,7 @@ class Session
                 var w = new Tokens();
                 try
                 {
-                        if ((status & 0x18) != 0 && loginDb != null) Reset();
+                    if ((status & 0x18) != 0 && loginDb != null) Reset();
                     switch (type)
                     {
                         case 0x12: PreLogin(w); break;
@@ -353,6 +353,7 @@ class Session
         Statement(sql, new List<(string, object)>(), w, 0xFD, 0);
     }
 
+    const string NoSuchDatabase = "The database '{0}' does not exist. Supply a valid database name. To see available databases, use sys.databases.";
     const string Name = @"\[((?:[^\]]|\]\])*)\]", Text = @"N?'((?:[^']|'')*)'";
     static string Unquote(string s) => s.Replace("]]", "]").Replace("''", "'");
     static Match M(string sql, string pattern) => Regex.Match(sql, @"^\s*" + pattern.Replace(" ", @"\s+").Replace("~", @"\s*") + @"~?;?\s*$".Replace("~", @"\s*"), RegexOptions.IgnoreCase | RegexOptions.Singleline);
@@ -390,7 +391,7 @@ class Session
             }
             else if ((m = M(sql, @"EXEC(UTE)? sp_detach_db " + Text + @"(~,~" + Text + ")?")).Success)
             {
-                var d = Find(Unquote(m.Groups[2].Value), 15010, "The database '{0}' does not exist. Supply a valid database name. To see available databases, use sys.databases.");
+                var d = Find(Unquote(m.Groups[2].Value), 15010, NoSuchDatabase);
                 Server.EndSessions(d.Name, this);
                 Server.Databases.Remove(d.Name);
                 Server.Save();
@@ -405,7 +406,7 @@ class Session
             }
             else if ((m = M(sql, @"EXEC(UTE)? sp_renamedb " + Text + @"~,~" + Text)).Success)
             {
-                var d = Find(Unquote(m.Groups[2].Value), 15010, "The database '{0}' does not exist. Supply a valid database name. To see available databases, use sys.databases.");
+                var d = Find(Unquote(m.Groups[2].Value), 15010, NoSuchDatabase);
                 string name = Unquote(m.Groups[3].Value);
                 if (Server.Databases.ContainsKey(name)) throw new SqlError(1801, $"Database '{name}' already exists. Choose a different database name.");
                 Server.Databases.Remove(d.Name);
