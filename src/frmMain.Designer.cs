@@ -1177,7 +1177,7 @@ namespace IWOWUtilities
             objApp.Quit();
             return;
         }
-        Excel.Worksheet addressSheet = (Excel.Worksheet)objBook.Sheets[cmbTableNames.Text];
+        Excel.Worksheet objSheet = (Excel.Worksheet)objBook.Sheets[cmbTableNames.Text];
         string[] arr = null;
 
         switch (cmbTableNames.Text)
@@ -1231,77 +1231,77 @@ namespace IWOWUtilities
         {
             for (long headerCell = 1, lastColumn = Information.UBound(arr, 1) + 1; headerCell <= lastColumn; headerCell++)
             {
-                if (!(addressSheet.Cells[1, headerCell].value == arr[headerCell - 1]))
+                if (!(objSheet.Cells[1, headerCell].value == arr[headerCell - 1]))
                 {
-                    Interaction.MsgBox("Excel file invalid for import: the columns names do not match\r\n" + arr[headerCell - 1] + ":" + addressSheet.Cells[1, headerCell].value);
+                    Interaction.MsgBox("Excel file invalid for import: the columns names do not match\r\n" + arr[headerCell - 1] + ":" + objSheet.Cells[1, headerCell].value);
                     objBook.Saved = true;
                     objApp.Quit();
                     return;
                 }
 			}
 			
-			string fldName = "";
-			string fldvalue = "";
+			string valueList = "";
+			string setList = "";
 			for (row = 2; row <= 1000; row++) {
-				if (Conversions.ToString(addressSheet.Cells[row, 1].value) == "STOP") {
+				if (Conversions.ToString(objSheet.Cells[row, 1].value) == "STOP") {
 					break;
 				}
 				
-				fldName = "";
-				fldvalue = "";
+				valueList = "";
+				setList = "";
 				for (col = 1; col <= 50; col++) {
-					if (Conversions.ToString(addressSheet.Cells[1, col].value) == "STOP") {
+					if (Conversions.ToString(objSheet.Cells[1, col].value) == "STOP") {
 						break;
 					}
 					
 					if (col > 1) {
-						if (fldName == "") {
-							if (Conversions.ToString(addressSheet.Cells[row, col].value) == "NULL") {
-								fldName = "NULL";
+						if (valueList == "") {
+							if (Conversions.ToString(objSheet.Cells[row, col].value) == "NULL") {
+								valueList = "NULL";
 							} else {
-								fldName = "N'" + Conversions.ToString(addressSheet.Cells[row, col].value).Replace("'", "''") + "'";
+								valueList = "N'" + Conversions.ToString(objSheet.Cells[row, col].value).Replace("'", "''") + "'";
 							}
-						} else if (Conversions.ToString(addressSheet.Cells[row, col].value) == "NULL") {
-							fldName += ", NULL";
+						} else if (Conversions.ToString(objSheet.Cells[row, col].value) == "NULL") {
+							valueList += ", NULL";
                         } else
                         {
-                            fldName = fldName + ",N'" + Conversions.ToString(addressSheet.Cells[row, col].value).Replace("'", "''") + "'";
+                            valueList = valueList + ",N'" + Conversions.ToString(objSheet.Cells[row, col].value).Replace("'", "''") + "'";
                         }
                     }
 
                     if (col > 1)
                     {
-                        if (fldvalue == "")
+                        if (setList == "")
                         {
-                            if (Conversions.ToString(addressSheet.Cells[row, col].value) == "NULL")
+                            if (Conversions.ToString(objSheet.Cells[row, col].value) == "NULL")
                             {
-                                fldvalue = arr[col - 1] + "=NULL";
+                                setList = arr[col - 1] + "=NULL";
                             }
                             else
                             {
-                                fldvalue = arr[col - 1] + "=N'" + Conversions.ToString(addressSheet.Cells[row, col].value).Replace("'", "''") + "'";
+                                setList = arr[col - 1] + "=N'" + Conversions.ToString(objSheet.Cells[row, col].value).Replace("'", "''") + "'";
                             }
                         }
-                        else if (Conversions.ToString(addressSheet.Cells[row, col].value) == "NULL")
+                        else if (Conversions.ToString(objSheet.Cells[row, col].value) == "NULL")
                         {
-                            fldvalue = fldvalue + ", " + arr[col - 1] + "=NULL";
+                            setList = setList + ", " + arr[col - 1] + "=NULL";
                         }
                         else
                         {
-                            fldvalue = fldvalue + ", " + arr[col - 1] + "=N'" + Conversions.ToString(addressSheet.Cells[row, col].value).Replace("'", "''") + "'";
+                            setList = setList + ", " + arr[col - 1] + "=N'" + Conversions.ToString(objSheet.Cells[row, col].value).Replace("'", "''") + "'";
                         }
                     }
 
                     My.MyProject.Application.DoEvents();
 				}
 				lblStatus.Text = "Row: " + Conversions.ToString(row);
-                if (modUtilities.DoesExists(cmbTableNames.Text, arr[0], Conversions.ToLong(addressSheet.Cells[row, 1].value)))
+                if (modUtilities.DoesExists(cmbTableNames.Text, arr[0], Conversions.ToLong(objSheet.Cells[row, 1].value)))
                 {
-                    modUtilities.ExecuteSQL("Update " + cmbTableNames.Text + " set " + fldvalue + " Where " + arr[0] + " = " + Conversions.ToString(Conversions.ToLong(addressSheet.Cells[row, 1].value)), modUtilities.cnTr, ref tr);
+                    modUtilities.ExecuteSQL("Update " + cmbTableNames.Text + " set " + setList + " Where " + arr[0] + " = " + Conversions.ToString(Conversions.ToLong(objSheet.Cells[row, 1].value)), modUtilities.cnTr, ref tr);
                 }
                 else
                 {
-                    modUtilities.ExecuteSQL("Insert into " + cmbTableNames.Text + "  Values (" + fldName + ")", modUtilities.cnTr, ref tr);
+                    modUtilities.ExecuteSQL("Insert into " + cmbTableNames.Text + "  Values (" + valueList + ")", modUtilities.cnTr, ref tr);
                 }
 
                 lblStatus.Text = "Column: " + Conversions.ToString(col);
@@ -1318,7 +1318,7 @@ namespace IWOWUtilities
         {
             tr.Rollback();
             Interaction.MsgBox("A Error occured when processing data at Row: " + Conversions.ToString(row) + ", Column: " + Conversions.ToString(col) + " Of Source Excel File\r\nCheck if the Excel data is valid\r\n\r\n" + excp.Message);
-            dynamic oRng = addressSheet.Cells[row, col];
+            dynamic oRng = objSheet.Cells[row, col];
             oRng.select();
             objApp.Visible = true;
             modUtilities.cn.Close();
