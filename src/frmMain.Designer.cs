@@ -1711,14 +1711,14 @@ namespace IWOWUtilities
         {
             svc_instance.Stop();
             Console.WriteLine(string.Format("{0} service state is {1}", svc_instance.Name, svc_instance.ServiceState));
-            while ((string.Format("{0}", svc_instance.ServiceState) ?? "") != ("Stopped" ?? ""))
+            while (string.Format("{0}", svc_instance.ServiceState) != "Stopped")
             {
                 Console.WriteLine(string.Format("{0}", svc_instance.ServiceState));
                 svc_instance.Refresh();
             }
             Console.WriteLine(string.Format("{0} service state is {1}", svc_instance.Name, svc_instance.ServiceState));
             svc_instance.Start();
-            while ((string.Format("{0}", svc_instance.ServiceState) ?? "") != ("Running" ?? ""))
+            while (string.Format("{0}", svc_instance.ServiceState) != "Running")
             {
                 Console.WriteLine(string.Format("{0}", svc_instance.ServiceState));
                 svc_instance.Refresh();
@@ -1819,8 +1819,7 @@ namespace IWOWUtilities
             strDB = txtDBPath.Text;
             strInstName = txtSQLInstance.Text;
             strDBName = txtDBName.Text;
-            sConn = "";
-            if ((strInstName ?? "") != ("" ?? ""))
+            if (strInstName != "")
                 sConn = "Data Source=" + strDB + @"\" + strInstName + ";Initial Catalog=" + strDBName + ";User ID=IWOWAdmin;Password=<SQL_LOGIN_PASSWORD>";
             else
                 sConn = "Data Source=" + strDB + ";Initial Catalog=" + strDBName + ";User ID=IWOWAdmin;Password=<SQL_LOGIN_PASSWORD>";
